@@ -1,0 +1,35 @@
+namespace DevExpress.AspNetCore.Reporting.Native {
+	using System.IO;
+	using DevExpress.XtraReports.Web.Native.ClientControls;
+	using Microsoft.AspNetCore.Http;
+
+	/// <summary>
+	/// Adapts the ASP.NET Core response to the reporting response interface.
+	/// </summary>
+	public class WebApiHttpResponse : IHttpResponse {
+		readonly HttpResponse response;
+		public WebApiHttpResponse(HttpResponse response) {
+			this.response = response;
+		}
+		public int StatusCode { get => response.StatusCode; set => response.StatusCode = value; }
+		public string ContentType { get => response.ContentType; set => response.ContentType = value; }
+		public void AddHeader(string key, string value) {
+			// Headers.Add throws if the key is already present.
+			response.Headers.Add(key, value);
+		}
+		public void BinaryWrite(byte[] bytes) {
+			using(var stream = new MemoryStream(bytes)) {
+				// Writes synchronously to the response body, which servers that disallow
+				// synchronous IO reject.
+				stream.WriteTo(response.Body);
+			}
+		}
+		/// <summary>
+		/// async void cannot be awaited, so callers return before the write finishes and its
+		/// exceptions are not observed by them.
+		/// </summary>
+		public async void Write(string content) {
+			await response.WriteAsync(content);
+		}
+	}
+}
