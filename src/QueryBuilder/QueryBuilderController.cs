@@ -13,7 +13,7 @@ namespace DevExpress.AspNetCore.Reporting.QueryBuilder {
 	/// must change together.
 	/// </summary>
 	[Route(DefaultUri)]
-	public class QueryBuilderController : ControllerBase {
+	public class QueryBuilderController : DevExpress.AspNetCore.Reporting.Native.ControllerBase {
 		public const string DefaultUri = "DXXQB";
 		public QueryBuilderController(IQueryBuilderRequestManager reportDesignerRequestManager) 
 			: base(reportDesignerRequestManager) { }

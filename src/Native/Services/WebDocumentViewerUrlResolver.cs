@@ -1,7 +1,6 @@
 namespace DevExpress.AspNetCore.Reporting.Native.Services {
 	using System.IO;
 	using DevExpress.Utils;
-	using DevExpress.Utils.Native;
 	using Microsoft.AspNetCore.Hosting;
 
 	public class WebDocumentViewerUrlResolver : UrlResolver {

@@ -1,5 +1,4 @@
 using DevExpress.AspNetCore.Reporting.Native;
-using DevExpress.XtraReports.Web.Extensions;
 using DevExpress.XtraReports.Web.WebDocumentViewer.DataContracts;
 using DevExpress.XtraReports.Web.Native.ClientControls;
 using DevExpress.XtraReports.Web.WebDocumentViewer;

@@ -1,6 +1,5 @@
 namespace DevExpress.AspNetCore.Reporting.ReportDesigner.Native.Services {
 	using System.Text;
-	using DevExpress.Data.Filtering;
 	using DevExpress.XtraReports.Web.Native.ClientControls;
 	using DevExpress.XtraReports.Web.Native.ClientControls.Services;
 	using DevExpress.XtraReports.Web.ReportDesigner.Native.Services;
