@@ -4,6 +4,7 @@ namespace DevExpress.XtraReports.UI {
 	using System.Collections.Generic;
 	using System.IO;
 	using System.Linq;
+	using System.Text.Json.Serialization;
 	using System.Xml.Serialization;
 	using Microsoft.CodeAnalysis;
 	using Microsoft.CodeAnalysis.CSharp;
@@ -19,7 +20,8 @@ namespace DevExpress.XtraReports.UI {
 		static readonly XmlSerializer serializer = new XmlSerializer(typeof(XtraReport));
 		[XmlAttribute]
 		public string Name { get; set; }
-		[XmlAttribute]
+		// Kept out of the JSON form, so the designer's model does not hand it to the page.
+		[XmlAttribute, JsonIgnore]
 		public string ExportPassword { get; set; }
 		[XmlElement("Text")]
 		public List<ReportItem> Items { get; set; } = new List<ReportItem>();

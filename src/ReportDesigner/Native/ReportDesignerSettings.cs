@@ -25,6 +25,7 @@ namespace DevExpress.AspNetCore.Reporting.ReportDesigner.Native {
             AllowMDI = true;
             DataSources = new Dictionary<string, object>();
             Subreports = new Dictionary<string, string>();
+            MenuItems = new List<ClientControlsMenuItemModel>();
             ClientSideEvents = new ReportDesignerClientSideEvents();
             SettingsWizard = new WizardSettings();
 
