@@ -6,16 +6,11 @@ namespace Reporting.Tests {
 	using System.Net.Http;
 	using System.Text.Json;
 	using System.Threading.Tasks;
-	using Microsoft.AspNetCore.Hosting;
 	using Microsoft.AspNetCore.Mvc.Testing;
 	using Xunit;
 
-	// The example app as its start command runs it. The library registers IHttpContextAccessor as scoped, which the
-	// host's scope validation in Development refuses at start, so the app runs in Production as `dotnet run` does.
+	// The example app, in the Development environment with the host's scope validation on.
 	public class ExampleApp : WebApplicationFactory<Program> {
-		protected override void ConfigureWebHost(IWebHostBuilder builder) {
-			builder.UseEnvironment("Production");
-		}
 		public static Task<HttpResponseMessage> Post(HttpClient client, string route, string actionKey, string arg) {
 			var form = new Dictionary<string, string> { ["actionKey"] = actionKey };
 			if(arg != null)

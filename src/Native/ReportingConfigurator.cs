@@ -99,8 +99,9 @@ namespace DevExpress.AspNetCore.Reporting.Native {
 			});
 			services.AddScoped<UrlResolver, WebDocumentViewerUrlResolver>();
 			services.AddScoped<IWebDocumentViewerReportResolver, WebDocumentViewerReportStorageExtensionReportResolver>();
-			// The accessor is registered as scoped, so each request scope gets its own instance.
-			services.AddScoped<IHttpContextAccessor, HttpContextAccessor>();
+			// A singleton, as the host's own HTTP context factory takes it from the root provider; it reads the
+			// current request wherever it is resolved.
+			services.AddSingleton<IHttpContextAccessor, HttpContextAccessor>();
 			services.AddScoped<IReportScriptsService, CoreReportScriptsService>();
 		}
 		public void Configure(IApplicationBuilder applicationBuilder) {
