@@ -30,7 +30,7 @@ namespace Reporting.Tests {
 			Assert.Equal(HttpStatusCode.OK, exported.StatusCode);
 			Assert.Equal("text/plain", exported.Content.Headers.ContentType.MediaType);
 			Assert.Equal("attachment", exported.Content.Headers.ContentDisposition.DispositionType);
-			Assert.Equal("Catalogue été.txt", Microsoft.Net.Http.Headers.ContentDispositionHeaderValue.Parse(exported.Content.Headers.ContentDisposition.ToString()).FileName.Value);
+			Assert.Equal("Catalogue été.txt", exported.Content.Headers.ContentDisposition.FileNameStar);
 			string text = "Spring catalog\nChair\nTable";
 			Assert.Equal(text, Encoding.UTF8.GetString(await exported.Content.ReadAsByteArrayAsync()));
 			Assert.Equal(text, File.ReadAllText(StoragePath("Exported", id)));

@@ -74,10 +74,10 @@ $"<script type=\"text/javascript\">\r\n(function(){{ko.applyBindings({jsObject},
 				// disposition are present; otherwise the browser gets the bytes with no file name.
 				if(!string.IsNullOrEmpty(binaryResult.FileName) && !string.IsNullOrEmpty(binaryResult.ContentDisposition)) {
 					var contentDisposition = new ContentDispositionHeaderValue(binaryResult.ContentDisposition);
-					contentDisposition.SetHttpFileName(binaryResult.FileName);
-					// Both the plain and the encoded filename parameters are set so non-ASCII
-					// names survive.
+					// The MIME form is set first, so the HTTP form after it keeps both the plain
+					// filename and the encoded filename* parameter, and non-ASCII names survive.
 					contentDisposition.SetMimeFileName(binaryResult.FileName);
+					contentDisposition.SetHttpFileName(binaryResult.FileName);
 					Response.Headers["Content-Disposition"] = contentDisposition.ToString();
 				}
 				return new FileContentResult(binaryResult.Bytes, binaryResult.ContentType);

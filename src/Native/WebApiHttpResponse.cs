@@ -25,11 +25,10 @@ namespace DevExpress.AspNetCore.Reporting.Native {
 			}
 		}
 		/// <summary>
-		/// async void cannot be awaited, so callers return before the write finishes and its
-		/// exceptions are not observed by them.
+		/// Waits for the write to finish, so callers return after it and its exceptions reach them.
 		/// </summary>
-		public async void Write(string content) {
-			await response.WriteAsync(content);
+		public void Write(string content) {
+			response.WriteAsync(content).GetAwaiter().GetResult();
 		}
 	}
 }
