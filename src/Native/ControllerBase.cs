@@ -58,8 +58,7 @@ $"<script type=\"text/javascript\">\r\n(function(){{ko.applyBindings({jsObject},
 			if(HttpContext.Request.Method == "GET") {
 				requestData = HttpContext.Request.Query;
 			} else {
-				IFormCollection form = await HttpContext.Request.ReadFormAsync();
-				requestData = form;
+				requestData = await HttpContext.Request.ReadFormAsync();
 			}
 			var queryString = new NameValueCollection();
 			foreach(var request in requestData) {
@@ -68,8 +67,7 @@ $"<script type=\"text/javascript\">\r\n(function(){{ko.applyBindings({jsObject},
 				queryString[request.Key] = request.Value;
 			}
 			var result = requestManager.ProcessRequest(queryString);
-			if(result is BinaryHttpActionResult) {
-				var binaryResult = (BinaryHttpActionResult)result;
+			if(result is BinaryHttpActionResult binaryResult) {
 				// The Content-Disposition header is set only when both a file name and a
 				// disposition are present; otherwise the browser gets the bytes with no file name.
 				if(!string.IsNullOrEmpty(binaryResult.FileName) && !string.IsNullOrEmpty(binaryResult.ContentDisposition)) {

@@ -32,29 +32,29 @@ namespace DevExpress.AspNetCore.Reporting.Native {
 	/// </summary>
 	public class ReportingConfigurator : IServiceRegistrator, IApplicationConfigurator {
 		internal static void RegisterSingleton<T, TImpl>(IServiceCollection services) where TImpl : class, T {
-			var instance = new AppBuilderServiceRegistrator(services);
-			instance.RegisterSingleton<T, TImpl>();
+			var registrator = new AppBuilderServiceRegistrator(services);
+			registrator.RegisterSingleton<T, TImpl>();
 		}
 		internal static void RegisterSingleton<T>(IServiceCollection services, T instance) {
 			var registrator = new AppBuilderServiceRegistrator(services);
 			registrator.RegisterInstance(instance);
 		}
 		internal static void RegisterTransient<T, TImpl>(IServiceCollection services) where TImpl : T {
-			var instance = new AppBuilderServiceRegistrator(services);
-			instance.RegisterTransient<T, TImpl>();
+			var registrator = new AppBuilderServiceRegistrator(services);
+			registrator.RegisterTransient<T, TImpl>();
 		}
 		internal static void RegisterScoped<T, TImpl>(IServiceCollection services) where TImpl : T {
-			var instance = new AppBuilderServiceRegistrator(services);
-			instance.RegisterScoped<T, TImpl>();
+			var registrator = new AppBuilderServiceRegistrator(services);
+			registrator.RegisterScoped<T, TImpl>();
 		}
 		void IServiceRegistrator.Register(IServiceCollection services) {
-			var instance = new AppBuilderServiceRegistrator(services);
+			var registrator = new AppBuilderServiceRegistrator(services);
 			// Standard services go in first; the explicit Add calls below come later and so take
 			// precedence for the same type.
-			ClientControlCommonBootstrapper.RegisterStandardServices(instance);
-			WebDocumentViewerServiceConfigurator.RegisterStandardServices(instance);
-			QueryBuilderServiceConfigurator.RegisterStandardServices(instance);
-			ReportDesignerServiceConfigurator.RegisterStandardServices(instance);
+			ClientControlCommonBootstrapper.RegisterStandardServices(registrator);
+			WebDocumentViewerServiceConfigurator.RegisterStandardServices(registrator);
+			QueryBuilderServiceConfigurator.RegisterStandardServices(registrator);
+			ReportDesignerServiceConfigurator.RegisterStandardServices(registrator);
 			// UriProvider is registered for all three URI interfaces, with a new instance on each
 			// resolution.
 			services.AddScoped<IDataSourceSerializationService, CoreReportDataSourceSerializationService>();

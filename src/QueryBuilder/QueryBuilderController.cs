@@ -9,14 +9,14 @@ namespace DevExpress.AspNetCore.Reporting.QueryBuilder {
 	using DevExpress.XtraReports.Web.QueryBuilder.Native.Services;
 
 	/// <summary>
-	/// The route is the same "DXXQB" prefix that the designer script generator is given, so both
-	/// must change together.
+	/// The designer script generator and the designer settings take their query builder prefix
+	/// from DefaultUri.
 	/// </summary>
 	[Route(DefaultUri)]
 	public class QueryBuilderController : DevExpress.AspNetCore.Reporting.Native.ControllerBase {
 		public const string DefaultUri = "DXXQB";
-		public QueryBuilderController(IQueryBuilderRequestManager reportDesignerRequestManager) 
-			: base(reportDesignerRequestManager) { }
+		public QueryBuilderController(IQueryBuilderRequestManager queryBuilderRequestManager) 
+			: base(queryBuilderRequestManager) { }
 		/// <summary>
 		/// The empty route makes the controller root itself the single endpoint for both GET and
 		/// POST requests.

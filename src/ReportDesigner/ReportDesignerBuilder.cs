@@ -47,8 +47,8 @@ namespace DevExpress.AspNetCore.Reporting.ReportDesigner {
 
             // The template markup is an embedded resource found next to ResFinder; a missing
             // resource makes the reader fail here.
-            using(var stream = new StreamReader(type.Assembly.GetManifestResourceStream(type, "Html.report-designer.html"))) {
-                builder.AppendHtmlLine(stream.ReadToEnd());
+            using(var reader = new StreamReader(type.Assembly.GetManifestResourceStream(type, "Html.report-designer.html"))) {
+                builder.AppendHtmlLine(reader.ReadToEnd());
             }
         }
 

@@ -117,10 +117,9 @@ namespace DevExpress.AspNetCore.Reporting.WebDocumentViewer {
         /// </summary>
         protected override string CreateJsObject() {
             StringBuilder jsContent = new StringBuilder();
-            List<ClientControlsMenuItemModel> menuItems = Settings.MenuItems;
             ReportModelInfo reportModelInfo = report != null ? new ReportModelInfo(reportUrl, report) : null;
             
-            var model = modelGenerator.Generate(reportModelInfo, menuItems);
+            var model = modelGenerator.Generate(reportModelInfo, Settings.MenuItems);
             model.RightToLeft = Settings.RightToLeft;
             model.MobileMode = Settings.MobileMode;
             model.MobileModeSettings = Settings.SettingsMobile;

@@ -1,6 +1,8 @@
 namespace DevExpress.AspNetCore.Reporting.ReportDesigner.Native {
     using System.Collections.Generic;
     using DevExpress.AspNetCore.Reporting.Native;
+    using DevExpress.AspNetCore.Reporting.QueryBuilder;
+    using DevExpress.AspNetCore.Reporting.WebDocumentViewer;
     using DevExpress.XtraReports.Web.Native.ClientControls;
     using DevExpress.XtraReports.Web.ReportDesigner.DataContracts;
 
@@ -29,11 +31,11 @@ namespace DevExpress.AspNetCore.Reporting.ReportDesigner.Native {
             ClientSideEvents = new ReportDesignerClientSideEvents();
             SettingsWizard = new WizardSettings();
 
-            // Default handler addresses match the designer controller route, "DXXRDV" for preview
-            // and "DXXQB" for the query builder.
+            // Default handler addresses are the routes of the designer, viewer and query builder
+            // controllers.
             ReportDesignerHandlerUri = ReportDesignerController.DefaultUri;
-            ReportPreviewHandlerUri = "DXXRDV";
-            QueryBuilderHandlerUri = "DXXQB";
+            ReportPreviewHandlerUri = WebDocumentViewerController.DefaultUri;
+            QueryBuilderHandlerUri = QueryBuilderController.DefaultUri;
         }
     }
 }

@@ -1,5 +1,7 @@
 namespace DevExpress.AspNetCore.Reporting.ReportDesigner.Native.Services {
 	using System.Text;
+	using DevExpress.AspNetCore.Reporting.QueryBuilder;
+	using DevExpress.AspNetCore.Reporting.WebDocumentViewer;
 	using DevExpress.XtraReports.Web.Native.ClientControls;
 	using DevExpress.XtraReports.Web.Native.ClientControls.Services;
 	using DevExpress.XtraReports.Web.ReportDesigner.Native.Services;
@@ -7,13 +9,12 @@ namespace DevExpress.AspNetCore.Reporting.ReportDesigner.Native.Services {
 	using DevExpress.XtraReports.Web.WebDocumentViewer.Native.Services;
 
 	/// <summary>
-	/// Passes the route prefixes "DXXRD", "DXXRDV" and "DXXQB" to the base; the "DXXQB" prefix
-	/// matches QueryBuilderController.DefaultUri, so changing one without the other breaks the
-	/// query builder requests.
+	/// Passes the routes of the designer, viewer and query builder controllers to the base as
+	/// the request prefixes.
 	/// </summary>
 	public class ReportDesignerJSContentGenerator : ReportDesignerJSContentGeneratorBase {
 		public ReportDesignerJSContentGenerator(ILocalizationInfoProvider localizationInfoProvider, IEncodingService encodingService, IReportDesignerUriProvider reportDesignerUriProvider, IWebDocumentViewerUriProvider webDocumentViewerUriProvider, IQueryBuilderUriProvider queryBuilderUriProvider) 
-			: base("DXXRD", "DXXRDV", "DXXQB", localizationInfoProvider, encodingService, reportDesignerUriProvider, webDocumentViewerUriProvider, queryBuilderUriProvider) {
+			: base(ReportDesignerController.DefaultUri, WebDocumentViewerController.DefaultUri, QueryBuilderController.DefaultUri, localizationInfoProvider, encodingService, reportDesignerUriProvider, webDocumentViewerUriProvider, queryBuilderUriProvider) {
 		}
 		/// <summary>
 		/// The local variable name is ignored, so the script is emitted as a JSON object literal

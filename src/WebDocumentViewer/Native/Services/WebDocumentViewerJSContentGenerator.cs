@@ -7,12 +7,12 @@ namespace DevExpress.AspNetCore.Reporting.WebDocumentViewer.Native.Services {
     using DevExpress.XtraReports.Web.WebDocumentViewer.Native.Services;
 
     /// <summary>
-    /// Produces the viewer's client model as a JSON object literal under the "DXXRDV" prefix, the
-    /// same route the designer settings use by default for preview requests.
+    /// Produces the viewer's client model as a JSON object literal under the viewer controller's
+    /// route, which the designer settings also use by default for preview requests.
     /// </summary>
     public class WebDocumentViewerJSContentGenerator : WebDocumentViewerJSContentGeneratorBase {
         public WebDocumentViewerJSContentGenerator(ILocalizationInfoProvider localizationInfoProvider, IWebDocumentViewerUriProvider uriProvider, IEncodingService encodingService)
-            : base("DXXRDV", localizationInfoProvider, uriProvider, encodingService) { }
+            : base(WebDocumentViewerController.DefaultUri, localizationInfoProvider, uriProvider, encodingService) { }
 
         protected override IJsAssignmentGenerator GetAssignmentGenerator(StringBuilder stb, IEncodingService encodingService, string localVarName) {
             return new JsJsonObjectGenerator(stb, encodingService);
